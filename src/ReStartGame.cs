@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ReStartGame : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

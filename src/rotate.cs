@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class rotate : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+    }
+}
