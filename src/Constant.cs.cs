@@ -80,7 +80,10 @@ public class Constant
 
     public static void CheckHiScore()
     {
-
+        if (SCORE > GetHiScore())
+        {
+            SetHiScore();
+        }
     }
 
     public static void SetHiScore()

@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour
     private void Awake()
     {
         _intance = this;     
+        gameState = GameControlState.PREPARED;
 
         m_postIndex = Random.Range(1, 4);
     }

@@ -24,6 +24,7 @@ public class UIAboutUs : MonoBehaviour
     {
         gameObject.SetActive(true);
         Saver.GetVersionName();
+        Saver.GetChannelName();
         plane.transform.localPosition = new Vector3(-1200, 0, 0);
         plane.transform.DOLocalMove(new Vector3(0, 0, 0), 0.4f);
     }

@@ -313,7 +313,7 @@ public class playerScript : MonoBehaviour
 
     void aniEnd()
     {
-        if (GameManager._intance.gameState == GameControlState.READY)
+        if (GameManager._intance.gameState == GameControlState.PREPARED)
         {
             GameManager._intance.gameState = GameControlState.PLAYING;
         }

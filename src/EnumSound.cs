@@ -1,0 +1,7 @@
+/// <summary>
+/// 音效名称
+/// </summary>
+public enum EnumSound
+{
+    button
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 左右按键状态
+/// </summary>
+public enum GameState
+{
+    WAIT,
+    MOVE
+}
