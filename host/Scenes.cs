@@ -155,7 +155,7 @@ public static class Scenes
         ps.scoreText = Txt("scoreText", canvas);
         ps.scoreText.gameObject.SetActive(false);
 
-        var input = Go("input");
+        var input = Go("touchInput");
         input.AddComponent<FingerEvents>();
         input.AddComponent<figerEvent>().playerTranform = ps;
         var audio = Go("audioSprite", null, typeof(AudioSource));
