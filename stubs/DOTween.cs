@@ -9,7 +9,7 @@ using V4 = System.Numerics.Vector4;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Linear, InSine, OutSine, InQuad, OutQuad, OutQuart, InBack, OutBack }
+    public enum Ease { Linear, InSine, OutSine, OutQuad, OutQuart, InBack, OutBack }
     public enum LoopType { Restart, Yoyo }
 
     public class Tween
@@ -76,7 +76,6 @@ namespace DG.Tweening
             {
                 case Ease.InSine: return 1 - MathF.Cos(t * MathF.PI / 2);
                 case Ease.OutSine: return MathF.Sin(t * MathF.PI / 2);
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return 1 - (1 - t) * (1 - t);
                 case Ease.OutQuart: return 1 - MathF.Pow(1 - t, 4);
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;

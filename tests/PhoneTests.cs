@@ -8,12 +8,6 @@ public class PhoneTests : Play
 {
     static string LastTip() => Engine.Objects.Last(o => o.name == "txt_tipsInfo" && o.activeInHierarchy).GetComponent<Text>().text;
 
-    static void UntilEnd()
-    {
-        for (int i = 0; i < 120 && State != GameControlState.END; i++) Game.Wait(1);
-        Game.Wait(2);
-    }
-
     [Fact]
     public void ReliveByVideoOnceARun()
     {

@@ -67,6 +67,12 @@ public abstract class Play : IDisposable
     {
         StartRun();
         Drive(driveTo);
+        UntilEnd();
+    }
+
+    /// <summary>Runs until the ball has met the other colour and the end screen is up.</summary>
+    protected static void UntilEnd()
+    {
         for (int i = 0; i < 120 && State != GameControlState.END; i++) Game.Wait(1);
         Game.Wait(2);
     }

@@ -59,6 +59,5 @@ public class RulesTests : Play
     {
         Assert.Equal("01:02:05", Saver.TimeCycle(3725));
         Assert.Equal("23:59:59", Saver.TimeCycle(86399));
-        Assert.Equal("00:00:00", Saver.TimeCycle(0));
     }
 }

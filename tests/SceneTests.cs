@@ -62,8 +62,8 @@ public class SceneTests : Play
         Assert.True(pages[0] > 300);
         Assert.True(Saver.GetCoin() > 0);
 
-        for (int i = 0; i < 60 && State != GameControlState.END; i++) Game.Wait(1);
-        More("wait 2", "show");
+        UntilEnd();
+        More("show");
         Assert.True(Find("RestartScript").activeInHierarchy);
         Assert.Equal(Engine.Objects.First(o => o.name == "scoreText").GetComponent<Text>().text, Text("txt_score"));
         Assert.InRange(int.Parse(Text("txt_score")), 410, (int)Player.position.z + 10);
@@ -224,8 +224,7 @@ public class SceneTests : Play
         var top = Find("background").GetComponent<Renderer>().material.GetColor("_TopColor");
         Assert.Equal(Find("background").GetComponent<bgColor>().bgColor_Top[GameManager._intance.mat_Index], top);
 
-        for (int i = 0; i < 60 && State != GameControlState.END; i++) Game.Wait(1);
-        More("wait 2");
+        UntilEnd();
         Assert.Equal(new Vector3(360, 1280 * 0.29f, 0), Find("btn_restart").transform.position);
     }
 }

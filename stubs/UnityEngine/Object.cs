@@ -122,7 +122,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null)
         {
             foreach (var b in components.OfType<MonoBehaviour>().ToList())
-                b.Call(methodName, value);
+                Engine.Send(b, methodName, value);
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);

@@ -40,7 +40,7 @@ namespace UnityEngine
 
     static class Physics
     {
-        static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static List<(Collider, Collider)> contacts = new List<(Collider, Collider)>();
 
         internal static void Step(float dt)
         {
@@ -48,7 +48,7 @@ namespace UnityEngine
             foreach (var rb in live.Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToList())
                 rb.position += rb.velocity * dt;
             var colliders = live.SelectMany(o => o.components.OfType<Collider>()).Where(c => c.Live).ToList();
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new List<(Collider, Collider)>();
             foreach (var a in colliders.Where(c => c.GetComponent<Rigidbody>() != null))
                 foreach (var b in colliders)
                     if (a.gameObject != b.gameObject && Overlap(a, b)) now.Add((a, b));
