@@ -40,11 +40,8 @@ public static class Scenes
         return b;
     }
 
-    static GameObject Prefab(string name, string tag = "Untagged", params Type[] types)
-    {
-        var go = new GameObject(name, types) { isPrefab = true, tag = tag };
-        return go;
-    }
+    static GameObject Prefab(string name, string tag = "Untagged", params Type[] types) =>
+        new GameObject(name, types) { isPrefab = true, tag = tag };
 
     static Material Mat(string name, float shade) => new Material { name = name, color = new Color(shade, shade, shade) };
 
@@ -115,6 +112,9 @@ public static class Scenes
         bgc.bgColor_Top = Enumerable.Range(0, 10).Select(i => new Color(i / 10f, 0.5f, 1)).ToArray();
         bgc.bgColor_Button = Enumerable.Range(0, 10).Select(i => new Color(1, 0.5f, i / 10f)).ToArray();
 
+        var dead = Mat("dead", 0);
+        var posts = new[] { "post", "post2", "post3" }.Select(n => Prefab(n, "post")).ToArray();
+        var wallParticles = Prefab("partic_collisionWall");
         var pages = new changePosition[6];
         for (int k = 0; k < 6; k++)
         {
@@ -136,12 +136,12 @@ public static class Scenes
             p.floorBlock_1 = floor1;
             p.floorBlock_2 = floor2;
             p.obj_wall = wall;
-            p.material_dead = Mat("dead", 0);
-            p.cube_post = Prefab("post", "post");
-            p.cube_post2 = Prefab("post2", "post");
-            p.cube_post3 = Prefab("post3", "post");
+            p.material_dead = dead;
+            p.cube_post = posts[0];
+            p.cube_post2 = posts[1];
+            p.cube_post3 = posts[2];
             p._camera = camera;
-            p.partic_collisionWall = Prefab("partic_collisionWall");
+            p.partic_collisionWall = wallParticles;
         }
 
         ps.plan1 = pages[0]; ps.plan2 = pages[1]; ps.plan3 = pages[2];

@@ -142,7 +142,6 @@ namespace UnityEngine
             {
                 doomed.Remove(d);
                 if (d.obj is GameObject go) Kill(go);
-                else if (d.obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
             }
             invokes.RemoveAll(i => i.owner == null);
             coroutines.RemoveAll(c => c.done || c.owner == null);
