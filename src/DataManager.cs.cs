@@ -29,8 +29,7 @@ public partial class DataManager : MonoBehaviour
 
     public static bool GetIsOwnRole(int index)
     {
-        // Every role counts as owned.
-        return true;
+        return Saver.GetRoleUnlock(index) != 0;
     }
 
     public static void GetRole(int index)

@@ -16,6 +16,7 @@ public class RestartScript : MonoBehaviour
     public GameObject btn_share;
 
     private int m_gold;
+    private bool m_freePaid;//每局只能领取一次
 
     public void Show()
     {
@@ -74,7 +75,7 @@ public class RestartScript : MonoBehaviour
 
     public void HasFreeVideo()
     {
-        btn_free.SetActive(true);
+        btn_free.SetActive(!m_freePaid);
     }
 
     public void HasReliveVideo()
@@ -89,6 +90,7 @@ public class RestartScript : MonoBehaviour
     public void FreeVideoBack()
     {
         Singleton<SDKInteractive>.Instance.UpdateCoins_Anim(m_gold);
+        m_freePaid = true;
         btn_free.SetActive(false);
     }
 

@@ -276,7 +276,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
     public void UpdateTotalGoldNum(int addCoins)
     {
         coins += addCoins;
-        Saver.SetCoin(coins);
+        Saver.SetCoin(Saver.GetCoin() + addCoins);
         txt_totalCoin.text = coins.ToString();
         txt_shopCoin.text = coins.ToString();
         txt_signCoin.text = coins.ToString();
@@ -374,7 +374,7 @@ public class SDKInteractive : Singleton<SDKInteractive>
     #endregion
 
     #region CSharp与Java交互  打开
-    int playGameNum;
+    static int playGameNum;
     public void ShowEndUI(int score, int gold)
     {
         playGameNum++;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,6 +40,23 @@ public class PhoneTests : Play
         Assert.Equal(coins + gold, Saver.GetCoin());
         Assert.Equal((coins + gold).ToString(), Text("txt_totalCoin"));
         Assert.Null(Find("btn_free"));
+
+        More("click btn_shop", "wait 1", "click btn_shopBack", "wait 1");
+        Assert.NotNull(Find("RestartScript"));
+        Assert.Null(Find("btn_free"));
+    }
+
+    [Fact]
+    public void CoinsSpentWhileARewardCountsUpAreKept()
+    {
+        PlayerPrefs.SetInt("TotalGoldNum", 6000);
+        EndRun();
+        int coins = Saver.GetCoin();
+
+        More("click btn_comment", "wait 0.5", "click btn_commentOk", "drag 0.111", "click btn_unlock", "wait 3");
+
+        Assert.Equal(coins + 500 - 5000, Saver.GetCoin());
+        Assert.Equal(Saver.GetCoin().ToString(), Text("txt_totalCoin"));
     }
 
     [Fact]
@@ -210,7 +229,19 @@ public class PhoneTests : Play
         Assert.DoesNotContain("ShowInterstitial(noaction)", output.ToString());
         More("wait 30.5");
         Assert.Contains("phone: ShowInterstitial(noaction)", output.ToString());
-        Assert.DoesNotContain("ShowInterstitial(end)", output.ToString());
+
+        // 各局之间重新开始：第 2、4 局结束后插屏，第 3 局结束后弹出好评
+        var ends = new List<int>();
+        var comments = new List<bool>();
+        for (int game = 1; game <= 4; game++)
+        {
+            if (game > 1) More("click btn_restart", "wait 1");
+            UntilEnd();
+            ends.Add(Regex.Matches(output.ToString(), @"ShowInterstitial\(end\)").Count);
+            comments.Add(Find("UIGoodComment") != null);
+        }
+        Assert.Equal(new[] { 0, 1, 1, 2 }, ends);
+        Assert.Equal(new[] { false, false, true, false }, comments);
     }
 
     [Fact]

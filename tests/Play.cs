@@ -19,6 +19,8 @@ public abstract class Play : IDisposable
         PlayerPrefs.path = Path.GetTempFileName();
         UnityEngine.Random.InitState(7);
         PhoneSide.paid = false;
+        // a fresh program has played no game yet
+        typeof(SDKInteractive).GetField("playGameNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
         Console.SetOut(output);
     }
 

@@ -52,6 +52,10 @@ public class RulesTests : Play
 
         Assert.Equal(10, DataManager.GetRoleListLength());
         Assert.Equal("小兔", DataManager.GetRoleName(2));
+
+        Assert.False(DataManager.GetIsOwnRole(4));
+        Saver.SetRoleUnlock(4, 1);
+        Assert.True(DataManager.GetIsOwnRole(4));
     }
 
     [Fact]
