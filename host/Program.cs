@@ -46,6 +46,14 @@ public static class Game
                     Input.Tap(new Vector2(F(1), F(2)));
                     Wait(0.04f);
                     break;
+                case "hold":
+                    Input.Hold(new Vector2(F(1), F(2)));
+                    Engine.Frame();
+                    break;
+                case "release":
+                    Input.Release();
+                    Engine.Frame();
+                    break;
                 case "drag":
                     var list = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<IBeginDragHandler>() != null);
                     list.GetComponent<IBeginDragHandler>().OnBeginDrag(new PointerEventData());
@@ -79,10 +87,24 @@ public static class Game
         return !Application.quitRequested;
     }
 
-    /// <summary>Prints each active object with a Text as "name: text", and each active, enabled button as "[name]".</summary>
+    /// <summary>Prints each active object with a Text as "name: text", and each active, enabled button as "[name]";
+    /// then, while the ball exists, "ball: X Z TAG" and the rows of floor tiles from 2 behind it to 12 ahead as
+    /// "row Z: L M R", the tags of the tiles at x = -2, 0, 2 standing at floor height, else "-".</summary>
     public static void Show()
     {
         foreach (var root in Engine.Objects.Where(o => o.transform.parent == null)) Show(root.transform);
+        var ball = Engine.Objects.FirstOrDefault(o => o.GetComponent<playerScript>() != null)?.transform;
+        if (ball == null) return;
+        Console.WriteLine(FormattableString.Invariant($"ball: {ball.position.x:F1} {ball.position.z:F1} {ball.tag}"));
+        var rows = Engine.Objects.Where(o => o.activeInHierarchy && (o.tag == "colorA" || o.tag == "colorB") && o.transform.parent != null
+                && o.transform.position.z >= ball.position.z - 2 && o.transform.position.z <= ball.position.z + 12)
+            .GroupBy(o => (int)Math.Round(o.transform.position.z)).OrderBy(g => g.Key);
+        foreach (var row in rows)
+        {
+            var cells = new[] { -2, 0, 2 }.Select(x => row.FirstOrDefault(o => Math.Abs(o.transform.position.x - x) < 0.5f
+                && Math.Abs(o.transform.position.y) < 1)?.tag ?? "-");
+            Console.WriteLine("row " + row.Key + ": " + string.Join(" ", cells));
+        }
     }
 
     static void Show(Transform t)

@@ -13,7 +13,7 @@ public class FingerEvents : MonoBehaviour
         {
             Touch t = Input.GetTouch(i);
             if (t.phase == TouchPhase.Began) SendMessage("OnFingerDown", new FingerDownEvent { Position = t.position });
-            else SendMessage("OnFingerUp", new FingerUpEvent { Position = t.position });
+            else if (t.phase == TouchPhase.Ended) SendMessage("OnFingerUp", new FingerUpEvent { Position = t.position });
         }
     }
 }

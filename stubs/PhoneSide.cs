@@ -70,7 +70,8 @@ public class PhoneSide
 
     public void GetVersionName() => Answer("VersionName", Application.version);
     public void GetChannelName() => Answer("ChannelName", channel);
-    public void GetTime() => Answer("TimeBack", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(), "Timer");
+    /// <summary>The phone's clock: the wall clock at the program's start plus the host's time since then.</summary>
+    public void GetTime() => Answer("TimeBack", (Time.started + (long)Time.unscaledTime).ToString(), "Timer");
     public void IsShowComment() => Answer("ShowComment");
     public void GotoMarket() => Answer("CommentBack");
     public void SwitchShare() => Answer("OpenShare");

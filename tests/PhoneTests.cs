@@ -269,8 +269,11 @@ public class PhoneTests : Play
         Assert.True(Saver.GetSignIsTime());
         Assert.Equal((now + 4 + 86400).ToString(), Saver.GetUpdateTime());
 
-        Singleton<Timer>.Instance.GameTime = 0;
-        More("pause", "resume");
-        Assert.InRange(Singleton<Timer>.Instance.GameTime, now, now + 10);
+        More("pause", "wait 5");
+        long counted = Singleton<Timer>.Instance.GameTime;
+        More("resume");
+        var backs = Regex.Matches(output.ToString(), @"-----TimeBack  :(\d+)");
+        Assert.Equal(2, backs.Count);
+        Assert.InRange(long.Parse(backs[1].Groups[1].Value), counted - 1, counted + 1);
     }
 }

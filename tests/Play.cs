@@ -58,10 +58,10 @@ public abstract class Play : IDisposable
             var tiles = Engine.Objects.Where(o => (o.tag == "colorA" || o.tag == "colorB") && o.transform.parent != null && o.activeInHierarchy
                 && o.transform.position.y > -0.3f && o.transform.position.y < 1.8f && Math.Abs(o.transform.position.z - (pz + 0.5f)) < 3.2f).ToList();
             float lane = new[] { Player.position.x, 0, 2, -2 }.FirstOrDefault(x => tiles.All(t => t.tag == "colorA" || Math.Abs(t.transform.position.x - x) > 0.5f));
-            if (lane > 1) Input.Tap(new Vector2(600, 300));
-            else if (lane < -1) Input.Tap(new Vector2(100, 300));
-            Engine.Frame();
+            if (lane != Player.position.x) Game.Run(lane > 1 ? "hold 600 300" : lane < -1 ? "hold 100 300" : "release");
+            else Engine.Frame();
         }
+        Input.Release();
     }
 
     /// <summary>A run that ends on a tile of the other colour, then the end screen.</summary>

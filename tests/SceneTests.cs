@@ -46,6 +46,12 @@ public class SceneTests : Play
         Input.Tap(new Vector2(600, 1000));
         Engine.Frame();
         Assert.Equal(0, Player.position.x);
+
+        More("hold 100 300", "wait 0.5", "hold 600 300", "wait 0.5", "show");
+        Assert.Equal(2, Player.position.x);
+        Assert.Matches(@"ball: 2\.0 \d+\.\d colorA\nrow \d+: colorA colorA colorA\n", output.ToString());
+        More("release");
+        Assert.Equal(0, Player.position.x);
     }
 
     [Fact]

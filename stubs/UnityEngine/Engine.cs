@@ -176,7 +176,9 @@ namespace UnityEngine
         public static float unscaledTime => m_unscaled;
         public static float deltaTime => fixedStep ? 0.02f : 0.02f * timeScale;
         internal static void NextFrame() { frameCount++; m_time += 0.02f * timeScale; m_unscaled += 0.02f; }
-        internal static void Reset() { m_time = m_unscaled = 0; frameCount = 0; timeScale = 1; }
+        /// <summary>The wall clock (Unix seconds) when the program started.</summary>
+        internal static long started;
+        internal static void Reset() { m_time = m_unscaled = 0; frameCount = 0; timeScale = 1; started = DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
     }
 }
 
