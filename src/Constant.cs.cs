@@ -144,24 +144,24 @@ public class Constant
         GIFT_TIME_SEC_REMAIN = MinNeed * 60;
 
         //超过一天，直接开启
-        if (TimerDay_Cur != TimerDay_Last)
+        if (TimerDay_Cur != TimerDay_Last && TimerHour_Cur + 24 - TimerHour_Last > 1)
         {
-            // A differing day-of-month or hour field opens the gift at once. On first launch the
-            // stored day is 0, which no date has, so the gift opens.
+            // A differing day-of-month opens the gift at once, but for hour 23 to hour 0, whose seconds
+            // are counted below. On first launch the stored day is 0, which no date has, so the gift opens.
             IS_GIFT_AVAILABLE = true;
             SetTimer();
             return true;
         }
         //超过1小时，直接开启
-        if (TimerHour_Cur != TimerHour_Last)
+        if (TimerHour_Cur - TimerHour_Last > 1)
         {
             IS_GIFT_AVAILABLE = true;
             SetTimer();
             return true;
         }
-        int timeDif = TimerMinute_Cur - TimerMinute_Last;
+        int timeDif = TimerMinute_Cur - TimerMinute_Last + (TimerHour_Cur - TimerHour_Last + (TimerDay_Cur != TimerDay_Last ? 24 : 0)) * 60;
 
-        // Within the same hour, seconds elapsed come from the minute and second fields. Example:
+        // Within the hour or across the next, seconds elapsed come from the hour, minute and second fields. Example:
         // stamped 10:20:40, now 10:21:10 gives 10 - 40 + 60 = 30, so timeRemain is 60 - 30 = 30
         // and the method returns false.
         int timeDif_Sec = TimerSecond_Cur - TimerSecond_Last + timeDif * 60;

@@ -95,6 +95,7 @@ public class UIGift : MonoBehaviour
             int nowH = aDate.Second;
 
             int minus = nowY - year;
+            if (minus < 0) minus += DateTime.DaysInMonth(aDate.AddMonths(-1).Year, aDate.AddMonths(-1).Month);
             int tims = nowMon + minus * 24 - month;
             int counts = nowD + tims * 60 - day;
             int result = nowH - hour + counts * 60;

@@ -79,6 +79,8 @@ public class UIShop : MonoBehaviour
                 if (Saver.GetFirstPay(num))
                 {
                     this.firstTips.SetActive(true);
+                    this.firstTips.transform.DOKill();
+                    this.firstTips.transform.localScale = Vector3.one;
                     this.firstTips.transform.DOScale(0.8f, 0.5f).From().SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
                     txt_firstTips.text = "首冲双倍";
                 }

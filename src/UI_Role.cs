@@ -139,7 +139,8 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 			Saver.SetRoleUnlock (Constant.ROLE_INDEX, 1);
 			PlayerPrefs.SetInt ("ROLE_INDEX", Constant.ROLE_INDEX);
 
-			role_image [Constant.ROLE_INDEX].transform.DOShakeRotation (0.6f, 80, 80, 90).OnComplete (() => unlockRole2());
+			int index = Constant.ROLE_INDEX;
+			role_image [index].transform.DOShakeRotation (0.6f, 80, 80, 90).OnComplete (() => unlockRole2(index));
 
 			purchase_prise.SetActive (false);
 			btn_useTry.SetActive (false);
@@ -149,9 +150,9 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 		}
 	}
 
-	void unlockRole2(){
-		role_image [Constant.ROLE_INDEX].GetComponent<Image> ().sprite = spr_roles [Constant.ROLE_INDEX];
-		role_image [Constant.ROLE_INDEX].GetComponent<Image> ().color = Color.white;
+	void unlockRole2(int index){
+		role_image [index].GetComponent<Image> ().sprite = spr_roles [index];
+		role_image [index].GetComponent<Image> ().color = Color.white;
 
 	}
 

@@ -32,7 +32,9 @@ public class figerEvent : MonoBehaviour
     {
         if (GameManager._intance.gameState == GameControlState.PLAYING)
         {
-            if (e.Position.x > Screen.width / 2)
+            // A release counts for the half that was pressed, even after sliding; only when both are held
+            // does the release's own half tell which.
+            if (leftState == GameState.MOVE && (rightState == GameState.WAIT || e.Position.x > Screen.width / 2))
             {
                 // leftState marks a right-half press and rightState a left-half one; a release
                 // sends 0 only while the other half's flag is WAIT.

@@ -20,6 +20,7 @@ public class playerScript : MonoBehaviour
     public Text scoreText;
     private int score;
     private int curGold;
+    private int tryRoleIndex;
     private float wide = 2;
     private bool inWall = true;
     private bool IsPlayFade = false;             // 无敌状态
@@ -44,6 +45,7 @@ public class playerScript : MonoBehaviour
         PlayerPrefs.SetInt("ROLE_0", 1);
         if (Saver.GetIsTryUseing())
         {
+            tryRoleIndex = Constant.ROLE_INDEX;
             chageMaterial(Constant.ROLE_INDEX);
             for (int i = 0; i < 10; i++)
             {
@@ -216,10 +218,11 @@ public class playerScript : MonoBehaviour
     {
         //根据材质把相应箭头打开
         transform.gameObject.SetActive(true);
-        chageMaterial(PlayerPrefs.GetInt("ROLE_INDEX", 0));
+        int role = Saver.GetIsTryUseing() ? tryRoleIndex : PlayerPrefs.GetInt("ROLE_INDEX", 0);
+        chageMaterial(role);
         for (int i = 0; i < 10; i++)
         {
-            if (i == PlayerPrefs.GetInt("ROLE_INDEX", 0))
+            if (i == role)
             {
                 transform.Find("fx").Find("box_" + (i + 1)).gameObject.SetActive(true);
             }

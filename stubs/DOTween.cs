@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): timed tweens of transforms and material colours, advanced by the
-// engine stand-in each frame with scaled deltaTime; SetDelay, From, SetEase, SetLoops, OnComplete.
+// engine stand-in each frame with scaled deltaTime; SetDelay, From, SetEase, SetLoops, OnComplete, DOKill.
 // A tween dies with its destroyed target; shakes end where they began.
 using System;
 using System.Collections.Generic;
@@ -136,6 +136,9 @@ namespace DG.Tweening
 
         public static Tween DOShakeRotation(this Transform t, float duration, float strength, int vibrato, float randomness) =>
             new Tween(duration) { target = t, get = () => V(t.eulerAngles), set = v => t.eulerAngles = P(v), shake = new V4(strength, strength, strength, 0) };
+
+        /// <summary>Stops the transform's tweens where they stand.</summary>
+        public static int DOKill(this Transform t) => DOTween.tweens.RemoveAll(tween => tween.target == t);
 
         public static Tween DOColor(this Material m, Color endValue, float duration) => m.DOColor(endValue, "_Color", duration);
 

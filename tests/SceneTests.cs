@@ -52,6 +52,15 @@ public class SceneTests : Play
         Assert.Matches(@"ball: 2\.0 \d+\.\d colorA\nrow \d+: colorA colorA colorA\n", output.ToString());
         More("release");
         Assert.Equal(0, Player.position.x);
+
+        // a finger pressed on the right and lifted after sliding onto the left half: the ball goes back to the middle, and later presses still do
+        var fingers = Engine.Objects.First(o => o.GetComponent<figerEvent>() != null);
+        fingers.SendMessage("OnFingerDown", new FingerDownEvent { Position = new Vector2(600, 300) });
+        fingers.SendMessage("OnFingerUp", new FingerUpEvent { Position = new Vector2(100, 300) });
+        Engine.Frame();
+        Assert.Equal(0, Player.position.x);
+        More("hold 100 300", "wait 0.1", "release");
+        Assert.Equal(0, Player.position.x);
     }
 
     [Fact]
