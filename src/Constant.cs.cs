@@ -144,10 +144,10 @@ public class Constant
         GIFT_TIME_SEC_REMAIN = MinNeed * 60;
 
         //超过一天，直接开启
-        if (TimerDay_Cur != TimerDay_Last && TimerHour_Cur + 24 - TimerHour_Last > 1)
+        if (TimerDay_Cur != TimerDay_Last && (TimerHour_Cur + 24 - TimerHour_Last > 1 || dt.AddDays(-1).Day != TimerDay_Last))
         {
-            // A differing day-of-month opens the gift at once, but for hour 23 to hour 0, whose seconds
-            // are counted below. On first launch the stored day is 0, which no date has, so the gift opens.
+            // A differing day-of-month opens the gift at once, but for hour 23 of yesterday to hour 0,
+            // whose seconds are counted below. On first launch the stored day is 0, which no date has, so the gift opens.
             IS_GIFT_AVAILABLE = true;
             SetTimer();
             return true;
