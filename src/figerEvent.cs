@@ -8,8 +8,8 @@ public class figerEvent : MonoBehaviour
 {
     public playerScript playerTranform;
 
-    private GameState leftState;
     private GameState rightState;
+    private GameState leftState;
 
     void OnFingerDown(FingerDownEvent e)
     {
@@ -18,12 +18,12 @@ public class figerEvent : MonoBehaviour
             if (e.Position.x > Screen.width / 2)
             {
                 playerTranform.controlPostion(1);
-                leftState = GameState.MOVE;
+                rightState = GameState.MOVE;
             }
             else
             {
                 playerTranform.controlPostion(-1);
-                rightState = GameState.MOVE;
+                leftState = GameState.MOVE;
             }
         }
     }
@@ -34,19 +34,18 @@ public class figerEvent : MonoBehaviour
         {
             // A release counts for the half that was pressed, even after sliding; only when both are held
             // does the release's own half tell which.
-            if (leftState == GameState.MOVE && (rightState == GameState.WAIT || e.Position.x > Screen.width / 2))
+            if (rightState == GameState.MOVE && (leftState == GameState.WAIT || e.Position.x > Screen.width / 2))
             {
-                // leftState marks a right-half press and rightState a left-half one; a release
-                // sends 0 only while the other half's flag is WAIT.
-                if(rightState == GameState.WAIT)
+                // A release sends 0 only while the other half's flag is WAIT.
+                if(leftState == GameState.WAIT)
                     playerTranform.controlPostion(0);
-                leftState = GameState.WAIT;
+                rightState = GameState.WAIT;
             }
             else
             {
-                if (leftState == GameState.WAIT)
+                if (rightState == GameState.WAIT)
                     playerTranform.controlPostion(0);
-                rightState = GameState.WAIT;
+                leftState = GameState.WAIT;
             }
         }
     }
