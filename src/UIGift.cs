@@ -27,7 +27,7 @@ public class UIGift : MonoBehaviour
         {
             m_remainSec = value;
 
-            string sec = "";
+            string text = "";
 
             string min = "";
 
@@ -40,19 +40,19 @@ public class UIGift : MonoBehaviour
                 min = (m_remainSec / 60).ToString();
             }
 
-            string s = "";
+            string sec = "";
 
             if ((m_remainSec % 60) < 10)
             {
-                s = "0" + (m_remainSec % 60).ToString();
+                sec = "0" + (m_remainSec % 60).ToString();
             }
             else
             {
-                s = (m_remainSec % 60).ToString();
+                sec = (m_remainSec % 60).ToString();
             }
 
-            sec = string.Format("{0} : {1}", min, s);
-            texGift.text = sec;
+            text = string.Format("{0} : {1}", min, sec);
+            texGift.text = text;
             if (m_remainSec <= 0)
             {
                 IsGiftAvailable = true;
@@ -83,23 +83,23 @@ public class UIGift : MonoBehaviour
                 return true;
             }
 
-            int year = Saver.GetTimer ("D");
-            int month = Saver.GetTimer ("H");
-            int day = Saver.GetTimer ("M");
-            int hour = Saver.GetTimer("S");
+            int day = Saver.GetTimer ("D");
+            int hour = Saver.GetTimer ("H");
+            int minute = Saver.GetTimer ("M");
+            int second = Saver.GetTimer("S");
             DateTime aDate = System.DateTime.Now;
 
-            int nowY = aDate.Day;
-            int nowMon = aDate.Hour;
-            int nowD = aDate.Minute;
-            int nowH = aDate.Second;
+            int nowDay = aDate.Day;
+            int nowHour = aDate.Hour;
+            int nowMinute = aDate.Minute;
+            int nowSecond = aDate.Second;
 
-            int minus = nowY - year;
-            if (minus < 0) minus += DateTime.DaysInMonth(aDate.AddMonths(-1).Year, aDate.AddMonths(-1).Month);
-            int tims = nowMon + minus * 24 - month;
-            int counts = nowD + tims * 60 - day;
-            int result = nowH - hour + counts * 60;
-            RemainSec = GiftNeedMin * 60 - result;
+            int days = nowDay - day;
+            if (days < 0) days += DateTime.DaysInMonth(aDate.AddMonths(-1).Year, aDate.AddMonths(-1).Month);
+            int hours = nowHour + days * 24 - hour;
+            int minutes = nowMinute + hours * 60 - minute;
+            int seconds = nowSecond - second + minutes * 60;
+            RemainSec = GiftNeedMin * 60 - seconds;
 
             if (RemainSec >= GiftNeedMin * 60) {
                 RemainSec = GiftNeedMin * 60;
