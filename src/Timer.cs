@@ -10,12 +10,12 @@ public class Timer : Singleton<Timer>
         get { return m_GameTime; }
         set { m_GameTime = value; }
     }
-    private long tpmeUpdateTime;
+    private long updateTime;
 
     protected override void Awake()
     {
         base.Awake();
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        updateTime = long.Parse(Saver.GetUpdateTime());
         StartCoroutine(RegisterTime());
     }
 
@@ -23,8 +23,8 @@ public class Timer : Singleton<Timer>
     {
         DontDestroyOnLoad(gameObject);
     }
-    float startFadingTimep;
-    bool fading;
+    float backPressCount;
+    bool waitingSecondBack;
     float time;
 
     void Update()
@@ -33,29 +33,29 @@ public class Timer : Singleton<Timer>
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                if (startFadingTimep == 0)
+                if (backPressCount == 0)
                 {
-                    startFadingTimep++;
-                    fading = true;
+                    backPressCount++;
+                    waitingSecondBack = true;
                 }
                 else
                 {
-                    startFadingTimep = 0;
+                    backPressCount = 0;
                     time = 0;
-                    fading = false;
+                    waitingSecondBack = false;
                     AndroidJavaObject jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
                     jo.Call("ExitSDK");
                 }
             }
         }
-        if (fading)
+        if (waitingSecondBack)
         {
             time += Time.deltaTime;
             if (time >= 3)
             {
-                startFadingTimep = 0;
+                backPressCount = 0;
                 time = 0;
-                fading = false;
+                waitingSecondBack = false;
             }
         }
 
@@ -65,9 +65,9 @@ public class Timer : Singleton<Timer>
         while (true)
         {
             m_GameTime++;
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= updateTime)
             {
-                long longTime = (m_GameTime - tpmeUpdateTime) / 86400L;
+                long daysPassed = (m_GameTime - updateTime) / 86400L;
 
                 //特殊情况，没有更新，或卡退到下一天才登陆游戏
                 if (Saver.GetSignIn() >= 7)
@@ -79,8 +79,8 @@ public class Timer : Singleton<Timer>
                 PlayerPrefs.SetInt("GetVideoNum", 0);
                 Saver.SetFirstShare(0);
                 Saver.SetGiftTime((int)m_GameTime + 60);
-                tpmeUpdateTime += 86400L * (longTime + 1);
-                Saver.SetUpdateTime(tpmeUpdateTime.ToString());
+                updateTime += 86400L * (daysPassed + 1);
+                Saver.SetUpdateTime(updateTime.ToString());
             }
             yield return new WaitForSeconds(1);
         }
@@ -91,9 +91,9 @@ public class Timer : Singleton<Timer>
         Debug.Log("-----TimeBack  :" + time);
         GameTime = long.Parse(time);
     }
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool pause)
     {
-        if (focus)
+        if (pause)
         {
             Debug.Log("离开游戏   :" + m_GameTime);
         }

@@ -18,7 +18,7 @@ public class UISign : MonoBehaviour
 
 
     public Text txt_timer;
-    long tpmeUpdateTime;
+    long updateTime;
 
     int m_day;
 
@@ -53,7 +53,7 @@ public class UISign : MonoBehaviour
     void LoadingSign()
     {
         // 签到时间
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        updateTime = long.Parse(Saver.GetUpdateTime());
 
         btn_get.GetComponent<Image>().color = Color.gray;
 
@@ -164,7 +164,7 @@ public class UISign : MonoBehaviour
         }
         else
         {
-            string timer = Saver.TimeCycle(tpmeUpdateTime - Singleton<Timer>.Instance.GameTime);
+            string timer = Saver.TimeCycle(updateTime - Singleton<Timer>.Instance.GameTime);
 
 
             txt_timer.text = "下一次领取：" + timer;
