@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class SDKInteractive : Singleton<SDKInteractive>
 {
-    private string str;
+    private string versionName;
     public GameObject pauseUI;
     public RestartScript RestartScript;//复活窗口
     public UIShop UIShop;
@@ -175,15 +175,15 @@ public class SDKInteractive : Singleton<SDKInteractive>
 
     public void VersionName(string version)
     {
-        str = version;
+        versionName = version;
         Debug.Log("-----VersionName  :" + version);
-        txt_versionName.text = "版本号：" + str;
+        txt_versionName.text = "版本号：" + versionName;
     }
 
     public void ChannelName(string channel)
     {
         Debug.Log("-----ChannelName  :" + channel);
-        txt_versionName.text = "版本号：" + str+"("+channel+")";
+        txt_versionName.text = "版本号：" + versionName+"("+channel+")";
     }
     #endregion
 
@@ -389,15 +389,15 @@ public class SDKInteractive : Singleton<SDKInteractive>
     int coins;
     private int[] coinsNum = new int[5] { 3000, 6300, 19800, 39100, 1000 };
     private float delay=0.1f;
-    private int z;
+    private int screenshotIndex;
 
     void Update()
     {
         CheckTouchIntervalTime();
         if (Input.GetKeyDown(KeyCode.A))
         {
-            ScreenCapture.CaptureScreenshot("sreen" + z + ".png", 10);
-            z++;
+            ScreenCapture.CaptureScreenshot("sreen" + screenshotIndex + ".png", 10);
+            screenshotIndex++;
         }
     }
     /// <summary>检测触摸的间隔时间</summary>

@@ -7,7 +7,7 @@ public class UIAboutUs : MonoBehaviour
 {
     public GameObject plane;
     public Text txt_versionName;
-    private string str;
+    private string versionName;
 
     public void OnClickBack()
     {
@@ -42,12 +42,12 @@ public class UIAboutUs : MonoBehaviour
 
     public void VersionName(string version)
     {
-        str = version;
-        txt_versionName.text = "版本号：" + str;
+        versionName = version;
+        txt_versionName.text = "版本号：" + versionName;
     }
 
     public void ChannelName(string channel)
     {
-        txt_versionName.text = "版本号：" + str + "(" + channel + ")";
+        txt_versionName.text = "版本号：" + versionName + "(" + channel + ")";
     }
 }
