@@ -24,9 +24,9 @@ public class playerScript : MonoBehaviour
     private float wide = 2;
     private bool inWall = true;
     private bool IsPlayFade = false;             // 无敌状态
-    private float AlphaValue = 0.2f;
+    private float blinkInterval = 0.2f;
     private float time;
-    private bool state = false;
+    private bool hidden = false;
 
     void Awake()
     {
@@ -94,18 +94,18 @@ public class playerScript : MonoBehaviour
         if (IsPlayFade == true)
         {
             time += Time.deltaTime;
-            if (time >= AlphaValue)
+            if (time >= blinkInterval)
             {
-                if (state == true)
+                if (hidden == true)
                 {
                     transform.GetComponent<MeshRenderer>().enabled = true;
-                    state = false;
+                    hidden = false;
                     time = 0;
                 }
                 else
                 {
                     transform.GetComponent<MeshRenderer>().enabled = false;
-                    state = true;
+                    hidden = true;
                     time = 0;
                 }
             }
