@@ -27,17 +27,17 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 
 		Constant.ROLE_INDEX = PlayerPrefs.GetInt ("ROLE_INDEX", 0);
 
-		Array = new float[totalRoles];
-		pos = 1f / (totalRoles - 1);
+		rolePositions = new float[totalRoles];
+		posStep = 1f / (totalRoles - 1);
 		for (int i = 0; i < totalRoles; i++) {
 			
 			if (i == 0) {
 				
-				Array [i] = 0f;
-			} else if (i == Array.Length-1) {
-				Array [i] = 1f;
+				rolePositions [i] = 0f;
+			} else if (i == rolePositions.Length-1) {
+				rolePositions [i] = 1f;
 			} else {
-				Array [i] = pos + Array [i-1];
+				rolePositions [i] = posStep + rolePositions [i-1];
 			}
 
 			role_image[i] = (GameObject)GameObject.Instantiate (m_role, Vector3.zero, Quaternion.identity);
@@ -61,9 +61,9 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 
 		scrollRect = GetComponent<ScrollRect> ();
 
-		scrollRect.horizontalNormalizedPosition = Array[Constant.ROLE_INDEX];
+		scrollRect.horizontalNormalizedPosition = rolePositions[Constant.ROLE_INDEX];
 
-		targetPosX = Array [Constant.ROLE_INDEX];
+		targetPosX = rolePositions [Constant.ROLE_INDEX];
 
 		role_image [Constant.ROLE_INDEX].transform.DOScale (new Vector3 (1.5f, 1.5f, 1.5f), 0.3f);
 
@@ -73,8 +73,8 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 	}
 
 
-	private float[] Array;
-	private float pos;
+	private float[] rolePositions;
+	private float posStep;
 
 	private ScrollRect scrollRect;
 	private float targetPosX;
@@ -91,14 +91,14 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 		float posX = scrollRect.horizontalNormalizedPosition;
 		Debug.Log ("posX" + posX);
 
-		if (posX > Array[Constant.ROLE_INDEX] + deviation) {
-			if (Constant.ROLE_INDEX < Array.Length - 1) {
+		if (posX > rolePositions[Constant.ROLE_INDEX] + deviation) {
+			if (Constant.ROLE_INDEX < rolePositions.Length - 1) {
 				role_image [Constant.ROLE_INDEX].transform.DOScale (Vector3.one, 0.3f);
 				Constant.ROLE_INDEX++;
 				role_image [Constant.ROLE_INDEX].transform.DOScale (new Vector3 (1.5f, 1.5f, 1.5f), 0.3f);
 
 			}
-		} else if (posX < Array [Constant.ROLE_INDEX] - deviation) {
+		} else if (posX < rolePositions [Constant.ROLE_INDEX] - deviation) {
 			if (Constant.ROLE_INDEX != 0) {
 				role_image [Constant.ROLE_INDEX].transform.DOScale (Vector3.one, 0.3f);
 				Constant.ROLE_INDEX--;
@@ -118,7 +118,7 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 			}
 			
 		}
-		targetPosX = Array [Constant.ROLE_INDEX];
+		targetPosX = rolePositions [Constant.ROLE_INDEX];
 
 	}
 
