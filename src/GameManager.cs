@@ -56,9 +56,9 @@ public class GameManager : MonoBehaviour
 
     #region 游戏方法
    
-    public void setWaiting(bool close)
+    public void setWaiting(bool show)
     {
-        if (close)
+        if (show)
             waiting.gameObject.SetActive(true);
         else
             waiting.gameObject.SetActive(false);
