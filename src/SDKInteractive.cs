@@ -357,10 +357,9 @@ public class SDKInteractive : Singleton<SDKInteractive>
         }
     }
 
-    public void ShowTipsAnim(GetResAnimArgs gra)
+    public void ShowTipsAnim(GetResAnimArgs e)
     {
-        GetResAnimArgs e = gra;
-        GameObject resAnim = Object.Instantiate(tipsAnimPre) as GameObject;
+        GameObject resAnim = Object.Instantiate(tipsAnimPre);
         resAnim.GetComponent<GetResAnim>().Init(e);
         resAnim.transform.SetParent(transform);
         resAnim.transform.localPosition = new Vector3(0, 200, 0);

@@ -178,7 +178,7 @@ public class UIGift : MonoBehaviour
         imgBtnGift.gameObject.SetActive(false);
         texGift.rectTransform.localScale = Vector2.zero;
         texGift.rectTransform.DOScale(new Vector3(1.5f, 1.5f, 0f), 0.5f).SetEase(Ease.OutBack);
-        texGift.rectTransform.DOMoveY(texGift.rectTransform.position.y + 100, 1).SetEase(Ease.OutQuart).OnComplete(()=>hideTextGift());
+        texGift.rectTransform.DOMoveY(texGift.rectTransform.position.y + 100, 1).SetEase(Ease.OutQuart).OnComplete(hideTextGift);
         texGift.gameObject.SetActive(true);
         texGift.transform.Find("image_coin").gameObject.SetActive(true);
         texGift.text = "+" + amount;

@@ -126,7 +126,7 @@ public class UIShop : MonoBehaviour
         //内容隐藏动画
         for (int i = 0; i < box.childCount; i++)
         {
-            float s = 0.04f * (float)i;
+            float s = 0.04f * i;
             interval += s;
             this.box.GetChild(i).DOScale(new Vector2(0, 0), 0.4f).SetDelay(s).SetEase(Ease.InBack);
         }

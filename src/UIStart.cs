@@ -34,12 +34,12 @@ public class UIStart : MonoBehaviour {
         {
             al -= (Time.deltaTime*1.2f);
             jalvanexLogo.color = new Color(255, 255, 255, al);
-            UninstInfo.GetComponent<Text>().color = new Color(255, 255, 255, al);
+            UninstInfo.color = new Color(255, 255, 255, al);
             yield return new WaitForEndOfFrame();
         }
 
 
-        rrglogoBg.gameObject.SetActive(false);
+        rrglogoBg.SetActive(false);
         startButton.SetActive(true);
         img_logo.SetActive(true);
     }

@@ -40,7 +40,7 @@ public class UI_Role : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
 				rolePositions [i] = posStep + rolePositions [i-1];
 			}
 
-			role_image[i] = (GameObject)GameObject.Instantiate (m_role, Vector3.zero, Quaternion.identity);
+			role_image[i] = GameObject.Instantiate (m_role, Vector3.zero, Quaternion.identity);
 			role_image [i].transform.SetParent (contant);
 			image [i] = role_image[i].GetComponent<Image> ();
 			role_image [i].transform.localScale = Vector3.one;

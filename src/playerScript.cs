@@ -134,8 +134,7 @@ public class playerScript : MonoBehaviour
                 Singleton<Sound>.Instance.PlayEffect("coin");
                 Destroy(other.gameObject);
                 GameObject coinEffect = Instantiate(collectionEffects);
-                coinEffect.transform.position = new Vector3(transform.position.x,
-                                                     transform.position.y, transform.position.z);
+                coinEffect.transform.position = transform.position;
                 coinEffect.transform.parent = origin.transform;
                 Destroy(coinEffect, 5f);
                 curGold++;
@@ -198,8 +197,7 @@ public class playerScript : MonoBehaviour
         if (GameManager._intance.gameState == GameControlState.PLAYING)
         {
             GameObject moveEffect = Instantiate(moveEffects);
-            moveEffect.transform.position = new Vector3(transform.position.x,
-                                                 transform.position.y, transform.position.z);
+            moveEffect.transform.position = transform.position;
             moveEffect.transform.parent = origin.transform;
 
             Destroy(moveEffect, 1.0f);
@@ -217,7 +215,7 @@ public class playerScript : MonoBehaviour
     public void Continue()
     {
         //根据材质把相应箭头打开
-        transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         int role = Saver.GetIsTryUseing() ? tryRoleIndex : PlayerPrefs.GetInt("ROLE_INDEX", 0);
         chageMaterial(role);
         for (int i = 0; i < 10; i++)
@@ -286,9 +284,7 @@ public class playerScript : MonoBehaviour
         transform.DOScaleX(1, 0.5f).OnComplete(ToCompleteInterface);
         gameObject.SetActive(false);
         GameObject deathEffect = Instantiate(playDeath);
-        deathEffect.transform.position = new Vector3(transform.position.x,
-                                                transform.position.y,
-                                                transform.position.z);
+        deathEffect.transform.position = transform.position;
         deathEffect.transform.parent = origin.transform;
         //两处体验都显示体验的小人
         if (Saver.GetIsTryUseing())
