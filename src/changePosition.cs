@@ -301,13 +301,13 @@ public class changePosition : MonoBehaviour {
                     // 防止前后排颜色相同出现，且第 i 排 第3列 颜色与玩家颜色相同，第 i 排 第2列 和 第 i-1 排 第1列 颜色不相同
                     if (j == col - 1 && floorBlockArray[i * col + j].tag != playerTransform.tag
                         && floorBlockArray[i * col + j - 1].tag != playerTransform.tag
-                        && floorBlockArray[i * 3 + j - 2].tag != playerTransform.tag)
+                        && floorBlockArray[i * col + j - 2].tag != playerTransform.tag)
                     {
                         // At the last column all three tiles have been rolled; if none has the
                         // player's tag, a random one gets it. Later checks only add the player's
                         // tag to earlier rows, so every row keeps at least one.
                         int rand = UnityEngine.Random.Range(0, col);
-                        chageColor(floorBlockArray[i * 3 + rand], playerTransform.tag);
+                        chageColor(floorBlockArray[i * col + rand], playerTransform.tag);
                     }
 
                     // 防止前后排颜色相同出现，且第 i 排 第1列 颜色与玩家颜色相同，第 i-1 排 第1列 和 第 i-1 排 第3列 颜色不相同
@@ -533,7 +533,7 @@ public class changePosition : MonoBehaviour {
         // Needs the walls array filled by changFloorBlock. Each piece is destroyed after 2 s; a
         // particle effect is placed at the piece's spot, 0.25 high, and parented to it so it goes
         // with the piece.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < col; i++)
         {
             Destroy(walls[i],2f);
             GameObject _part = Instantiate(partic_collisionWall);
@@ -545,11 +545,11 @@ public class changePosition : MonoBehaviour {
     // 增加障碍物
     void addPosts(int i, int j)
     {
-        // With row at 5, i%5 equals i, so posts appear only beside row 1 left of column 0 and row
+        // With row at 5, i%row equals i, so posts appear only beside row 1 left of column 0 and row
         // 3 right of column 2, each at even odds. PostIndex 2 or 3 picks cube_post2 or cube_post3,
         // and any other value gives cube_post.
-        if (i % 5 == 1 && j == 0 && UnityEngine.Random.Range(1, 3) == 1
-            || i % 5 == 3 && j == 2 && UnityEngine.Random.Range(1, 3) == 1)
+        if (i % row == 1 && j == 0 && UnityEngine.Random.Range(1, 3) == 1
+            || i % row == 3 && j == 2 && UnityEngine.Random.Range(1, 3) == 1)
         {
             GameObject _post;
             switch (GameManager._intance.PostIndex)
